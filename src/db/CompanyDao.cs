@@ -1,0 +1,96 @@
+using System;
+using System.Text;
+using QBTools.dto;
+using MySql.Data.MySqlClient;
+
+namespace QBTools.db
+{
+    class CompanyDao
+    {
+        public CompanyDao()
+        {
+
+        }
+
+        /// <summary>
+        /// Returns a CompanyDto with default fields when no row matches. If several rows match, the
+        /// last one read wins. productKey is an int, so the concatenated SQL holds only digits and
+        /// an optional sign.
+        /// </summary>
+        public CompanyDto getCompanyData(int productKey)
+        {
+            MyConn myConn = new MyConn();
+            MySqlConnection myCon = myConn.connect();
+            MySqlCommand command = myCon.CreateCommand();
+            command.CommandText = "select * from qb_buddy_product where qb_buddy_key = " + productKey;
+
+            myCon.Open();
+
+            MySqlDataReader dr = command.ExecuteReader();
+
+            CompanyDto company = new CompanyDto();
+            try
+            {
+                while (dr.Read())
+                {
+                    // The key column is read as unsigned 64-bit and cast to int.
+                    int pKey = (int)dr.GetUInt64("qb_buddy_key");
+                    String name = dr.GetString("company_name");
+                    String address1 = dr.GetString("address1");
+                    String address2 = dr.GetString("address2");
+                    String email = dr.GetString("email");
+                    String country = dr.GetString("country");
+
+                    company.ProductKey = pKey;
+                    company.Company_name = name;
+                    company.Address1 = address1;
+                    company.Address2 = address2;
+                    company.Email = email;
+                    company.Country = country;
+
+                    
+                    
+                }
+            }
+            catch (Exception)
+            {
+                // A read failure is swallowed, and the fields set so far are returned.
+                myCon.Close();
+            }
+
+            if(myCon != null)
+                myCon.Close();
+
+            return company;
+        }
+
+
+        /// <summary>
+        /// Updates the existing row for productKey and returns the number of rows affected, which
+        /// is 0 when no row has that key. Null arguments are stored as empty strings.
+        /// </summary>
+        public int insertCompanyData(int productKey, String companyName, String address1, String address2, String email, String country) 
+        {
+            MyConn myConn = new MyConn();
+            MySqlConnection myCon = myConn.connect();
+            MySqlCommand command = myCon.CreateCommand();
+            command.CommandText = "update qb_buddy_product set company_name = @companyName,  address1 = @address1,  address2 = @address2,  email = @email,  country = @country where qb_buddy_key = @productKey";
+            command.Parameters.AddWithValue("@companyName", companyName ?? "");
+            command.Parameters.AddWithValue("@address1", address1 ?? "");
+            command.Parameters.AddWithValue("@address2", address2 ?? "");
+            command.Parameters.AddWithValue("@email", email ?? "");
+            command.Parameters.AddWithValue("@country", country ?? "");
+            command.Parameters.AddWithValue("@productKey", productKey);
+
+
+
+            myCon.Open();
+
+            int result = command.ExecuteNonQuery();
+            myCon.Close() ;
+            return result; 
+        }
+
+
+    }
+}

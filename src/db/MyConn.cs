@@ -1,0 +1,25 @@
+using MySql.Data.MySqlClient;
+
+namespace QBTools.db
+{
+    class MyConn
+    {                                          
+        private const string MyConString = "SERVER=203.0.113.10;" +
+        "DATABASE=catalog_db;" +
+        "UID=<DB_USER>;" +
+        "PASSWORD=<DB_PASSWORD>;";
+        
+
+
+        /// <summary>
+        /// Each call returns a new, unopened connection. The caller opens and closes it.
+        /// </summary>
+        public MySqlConnection connect()
+        {            
+            MySqlConnection result = new MySqlConnection(MyConString); 
+
+            return result;
+
+        }
+    }
+}
