@@ -63,12 +63,12 @@ namespace QBTools.io
         }
 
         /// <summary>
-        /// Strips the first and last character only when the field is longer than 3 characters, so
-        /// short quoted values like "ab" keep their quotes.
+        /// Strips the first and last character, the quotes of the field, from a field of 2 or more
+        /// characters; an empty quoted field "" becomes empty.
         /// </summary>
         private string removeQuote(string str)
         {
-            if (str.Length > 3)
+            if (str.Length > 1)
             {
                 return str.Substring(1, str.Length - 2);
             }

@@ -84,9 +84,9 @@ namespace QBTools.io
 
                         currentContact.Company_name = companyName;
                         
-                        // Takes everything after "mail=" to the end of the line. If "mail=" is
-                        // absent, IndexOf gives -1, so the substring starts at index 4 instead.
-                        currentContact.Email = thread.Substring(thread.IndexOf("mail=")+5);
+                        // Takes everything after "mail=" to the end of the line; a dn without
+                        // "mail=" gives no e-mail.
+                        currentContact.Email = thread.IndexOf("mail=") < 0 ? null : thread.Substring(thread.IndexOf("mail=")+5);
                         // Added to the list now. Later attribute lines fill in this same object.
                         contacts.Add(currentContact);
                     }

@@ -1,3 +1,6 @@
+using QBTools.dto;
+using QBTools.io;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -68,6 +71,23 @@ namespace QBTools.Tests
             {
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void LdifSkipsLinesBeforeTheFirstDnAndTakesNoEmailFromADnWithoutMail()
+        {
+            List<ContactDto> contacts = new LDIFFileRW(write("roe.ldif", "cn: Nobody\ndn: cn=Jane Roe\ncn: Jane Roe\n")).parseFile();
+            Assert.Equal("Jane Roe", contacts.Single().Customer_name);
+            Assert.Null(contacts[0].Email);
+        }
+
+        [Fact]
+        public void CsvDropsShortRowsAndUnquotesFieldsOfAnyLength()
+        {
+            List<ContactDto> contacts = new CSVFileParser(write("short.csv", csv("3", "Li", "5", "X") + "\"Ann\",\"Lee\"\n")).parseCSV();
+            Assert.Equal(" Li", contacts.Single().Customer_name);
+            Assert.Equal("X", contacts[0].Company_name);
+            Assert.Equal("", contacts[0].Phone);
         }
     }
 }
