@@ -74,11 +74,16 @@ namespace QBTools.Tests
         }
 
         [Fact]
-        public void ItemsListsACatalogOrTheItemsFoundForAnItemId()
+        public void ItemsListsTheItemsOfACatalog()
         {
             string all = run(0, "items", CATALOG);
             Assert.Equal(3, all.Trim().Split('\n').Length);
             Assert.Contains("B200\tWhite\tS\t4.25\tB200 Cap White S", all);
+        }
+
+        [Fact]
+        public void ItemsWithAnItemIdListsTheItemsFoundForIt()
+        {
             string found = run(0, "items", CATALOG, "A10");
             Assert.Contains("A100\tRed\tXL\t12.50\tA100 Polo Shirt Red XL", found);
             Assert.Contains("A101\tBlue\tM\t13.75\tA101 Polo Shirt Blue M", found);
