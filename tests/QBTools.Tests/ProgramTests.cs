@@ -22,21 +22,21 @@ namespace QBTools.Tests
             sql("DROP TABLE IF EXISTS " + CATALOG);
             sql("CREATE TABLE " + CATALOG + " (id BIGINT PRIMARY KEY, description VARCHAR(255) NOT NULL, price FLOAT NOT NULL)");
             sql("INSERT INTO " + CATALOG + " VALUES (1, 'A100 Polo Shirt Red XL', 12.5), (2, 'A101 Polo Shirt Blue M', 13.75), (3, 'B200 Cap White S', 4.25)");
-            sql("INSERT INTO qb_buddy_catalog (catalog_name) VALUES ('" + CATALOG + "')");
+            sql("INSERT INTO qb_buddy_catalog (catalog_name) VALUES (@value)", CATALOG);
         }
 
         public void Dispose()
         {
-            sql("DELETE FROM qb_buddy_catalog WHERE catalog_name = '" + CATALOG + "'");
+            sql("DELETE FROM qb_buddy_catalog WHERE catalog_name = @value", CATALOG);
             sql("DROP TABLE " + CATALOG);
         }
 
-        internal static long sql(string text, long key = 0)
+        internal static long sql(string text, object value = null)
         {
             MySqlConnection conn = new MyConn().connect();
             MySqlCommand command = conn.CreateCommand();
             command.CommandText = text;
-            command.Parameters.AddWithValue("@key", key);
+            command.Parameters.AddWithValue("@value", value);
             conn.Open();
             try
             {
@@ -132,14 +132,14 @@ namespace QBTools.Tests
                 string refused = exe(directory, "company Acme \"1 Main St\" \"Suite 2\" info@acme.test Canada");
                 key = Int64.Parse(File.ReadAllText(productFile).Trim());
                 Assert.Contains("No company record has product key " + key, refused);
-                sql("INSERT INTO qb_buddy_product (qb_buddy_key) VALUES (@key)", key);
+                sql("INSERT INTO qb_buddy_product (qb_buddy_key) VALUES (@value)", key);
                 Assert.Contains("Saved", exe(directory, "company Acme \"1 Main St\" \"Suite 2\" info@acme.test Canada"));
                 Assert.Contains("Product key: " + key + "\nCompany: Acme\nAddress 1: 1 Main St\nAddress 2: Suite 2\nEmail: info@acme.test\nCountry: Canada",
                     exe(directory, "company"));
             }
             finally
             {
-                sql("DELETE FROM qb_buddy_product WHERE qb_buddy_key = @key", key);
+                sql("DELETE FROM qb_buddy_product WHERE qb_buddy_key = @value", key);
                 File.Delete(productFile);
             }
         }
