@@ -29,9 +29,11 @@ namespace QBTools.io
         public static int readProductKey() 
         {
             string path = PathUtil.getPath() + "\\prd.txt";
-            TextReader tr = new StreamReader(path);
-            string read = tr.ReadLine();
-            return Int32.Parse(read);
+            using (TextReader tr = new StreamReader(path))
+            {
+                string read = tr.ReadLine();
+                return Int32.Parse(read);
+            }
         }
     }
 }

@@ -1,16 +1,19 @@
 using System;
+using System.Globalization;
 
 namespace QBTools.util
 {
     class MoneyFormat
     {
         /// <summary>
-        /// Currency formatting with the first character dropped, which assumes a one-character
-        /// currency symbol at the start. Example: $12.50 becomes 12.50.
+        /// Currency formatting without the currency symbol, so a negative amount keeps its sign.
+        /// Example: $12.50 becomes 12.50 and ($12.50) becomes (12.50).
         /// </summary>
         public static string format(float str)
         {
-            return String.Format("{0:C}", str).Substring(1);
+            NumberFormatInfo noSymbol = (NumberFormatInfo)NumberFormatInfo.CurrentInfo.Clone();
+            noSymbol.CurrencySymbol = "";
+            return String.Format(noSymbol, "{0:C}", str);
         }
 
     }

@@ -114,10 +114,10 @@ namespace QBTools.Tests
         [Fact]
         public void OrderPrintsEachRowAndTheTotals()
         {
-            string output = run(0, "order", CATALOG, "A100=2", "B200=3");
+            string output = run(0, "order", CATALOG, "A100=2", "B200=-3");
             Assert.Contains("A100 Red XL\t2\t12.50\t25.00", output);
-            Assert.Contains("B200 White S\t3\t4.25\t12.75", output);
-            Assert.Contains("Total quantity: 5\tTotal amount: 37.75", output);
+            Assert.Contains("B200 White S\t-3\t4.25\t(12.75)", output);
+            Assert.Contains("Total quantity: -1\tTotal amount: 12.25", output);
         }
 
         [Fact]
