@@ -146,14 +146,19 @@ namespace QBTools.db
             command.CommandText = "select id from " + catalog + " where description like @itemid";
             // Prefix match on the description; "%" or "_" inside itemid also act as wildcards.
             command.Parameters.AddWithValue("@itemid", itemid + "%");
-            conn.Open();
-            reader = command.ExecuteReader();
-            while (reader.Read())
+            try
             {
-                dbIds.Add(reader.GetInt64("id"));
+                conn.Open();
+                reader = command.ExecuteReader();
+                while (reader.Read())
+                {
+                    dbIds.Add(reader.GetInt64("id"));
+                }
             }
-            // If the query throws, this line is skipped and the connection stays open.
-            conn.Close();
+            finally
+            {
+                conn.Close();
+            }
             return dbIds;
         }
     }

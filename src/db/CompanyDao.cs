@@ -24,13 +24,13 @@ namespace QBTools.db
             MySqlCommand command = myCon.CreateCommand();
             command.CommandText = "select * from qb_buddy_product where qb_buddy_key = " + productKey;
 
-            myCon.Open();
-
-            MySqlDataReader dr = command.ExecuteReader();
-
             CompanyDto company = new CompanyDto();
             try
             {
+                myCon.Open();
+
+                MySqlDataReader dr = command.ExecuteReader();
+
                 while (dr.Read())
                 {
                     // The key column is read as unsigned 64-bit and cast to int.
@@ -54,8 +54,8 @@ namespace QBTools.db
             }
             catch (Exception)
             {
-                // A read failure is swallowed, and the fields set so far are returned.
                 myCon.Close();
+                throw;
             }
 
             if(myCon != null)
@@ -84,11 +84,16 @@ namespace QBTools.db
 
 
 
-            myCon.Open();
+            try
+            {
+                myCon.Open();
 
-            int result = command.ExecuteNonQuery();
-            myCon.Close() ;
-            return result; 
+                return command.ExecuteNonQuery();
+            }
+            finally
+            {
+                myCon.Close();
+            }
         }
 
 

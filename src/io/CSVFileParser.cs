@@ -63,12 +63,12 @@ namespace QBTools.io
         }
 
         /// <summary>
-        /// Strips the first and last character, the quotes of the field, from a field of 2 or more
-        /// characters; an empty quoted field "" becomes empty.
+        /// Strips the quotes of a quoted field of any length; an empty quoted field "" becomes
+        /// empty, and an unquoted field is kept as it is.
         /// </summary>
         private string removeQuote(string str)
         {
-            if (str.Length > 1)
+            if (str.Length > 1 && str.StartsWith("\"") && str.EndsWith("\""))
             {
                 return str.Substring(1, str.Length - 2);
             }

@@ -183,6 +183,10 @@ namespace QBTools.io
             Console.WriteLine("sie : " + contacts.Count);
             foreach(ContactExportDto contact in contacts)
             {
+                // The customer name "First Last" is split at its first space into the first and
+                // last name columns.
+                String name = contact.Customer_name_export ?? "";
+                int space = name.IndexOf(' ');
                 
                 // Each row must keep the same column count and order as writeHeader. Adding or
                 // dropping a TB shifts every later field into the wrong column. The whole address
@@ -216,9 +220,9 @@ namespace QBTools.io
                 TB + TB + TB + //rep, taxitem, notepad
                 TB + //salutation
                 contact.Company_name_export + TB + //company name
-                contact.Customer_name_export + TB + //firstname
+                (space < 0 ? name : name.Substring(0, space)) + TB + //firstname
                 TB + //midinit
-                contact.Customer_name_export + TB + //lastname
+                (space < 0 ? "" : name.Substring(space + 1)) + TB + //lastname
                 TB + TB + TB + TB + TB +  //custom fields 1-15
                 TB + TB + TB + TB + TB +  
                 TB + TB + TB + TB + TB +      

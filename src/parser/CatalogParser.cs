@@ -101,55 +101,60 @@ namespace QBTools.parser
             MySqlCommand command = myConnection.CreateCommand();
             command.CommandText = "select * from `" + catalog.Replace("`", "``") + "` order by description desc";
             
-            myConnection.Open();
-      
-            MySqlDataReader dr = command.ExecuteReader();            
-
-            while (dr.Read())
+            try
             {
-                CatalogItemDto item = new CatalogItemDto();
+                myConnection.Open();
+      
+                MySqlDataReader dr = command.ExecuteReader();            
+
+                while (dr.Read())
+                {
+                    CatalogItemDto item = new CatalogItemDto();
                                
-                long itemId = dr.GetInt64("id");
-                float price = dr.GetFloat("price");
+                    long itemId = dr.GetInt64("id");
+                    float price = dr.GetFloat("price");
                              
 
-                item.Id = itemId;                
-                String description = dr.GetString("description");
-                String desc = description;
+                    item.Id = itemId;                
+                    String description = dr.GetString("description");
+                    String desc = description;
                 
-                // The description is read as "itemId ... color size". For "A100 Polo Shirt Red XL"
-                // this gives ItemId "A100", Color "Red" and Size "XL". A one-word description has
-                // no second-to-last word, so the Color index throws.
-                String[] nameComps = desc.Split(' ');
-                item.Color = nameComps[nameComps.Length - 2];
-                item.ItemId = nameComps[0];
-                item.Size = nameComps[nameComps.Length - 1];                    
-                item.Description = description;
-                item.Catalog = catalog;
+                    // The description is read as "itemId ... color size". For "A100 Polo Shirt Red XL"
+                    // this gives ItemId "A100", Color "Red" and Size "XL". A one-word description has
+                    // no second-to-last word, so the Color index throws.
+                    String[] nameComps = desc.Split(' ');
+                    item.Color = nameComps[nameComps.Length - 2];
+                    item.ItemId = nameComps[0];
+                    item.Size = nameComps[nameComps.Length - 1];                    
+                    item.Description = description;
+                    item.Catalog = catalog;
 
-                item.MillPrice = dr.GetFloat("price");
-                item.YourPrice = item.MillPrice;
+                    item.MillPrice = dr.GetFloat("price");
+                    item.YourPrice = item.MillPrice;
 
 
-                //second hash
-                CatalogItemDto item2  = new CatalogItemDto();
-                item2.Id = itemId;
-                item2.Color = nameComps[nameComps.Length - 2];
-                item2.ItemId = nameComps[0];
-                item2.Size = nameComps[nameComps.Length - 1];                    
-                item2.Description = description;
-                item2.Catalog = catalog;
-                //old price
-                item2.MillPrice = price;
-                item2.YourPrice = item.MillPrice;
-                // Hashtable.Add throws if two rows share the same id.
-                catHash.Add(item.Id, item2);
+                    //second hash
+                    CatalogItemDto item2  = new CatalogItemDto();
+                    item2.Id = itemId;
+                    item2.Color = nameComps[nameComps.Length - 2];
+                    item2.ItemId = nameComps[0];
+                    item2.Size = nameComps[nameComps.Length - 1];                    
+                    item2.Description = description;
+                    item2.Catalog = catalog;
+                    //old price
+                    item2.MillPrice = price;
+                    item2.YourPrice = item.MillPrice;
+                    // Hashtable.Add throws if two rows share the same id.
+                    catHash.Add(item.Id, item2);
 
-                catList.Add(item.Id, item);
+                    catList.Add(item.Id, item);
 
-            }                                    
-                        
-            myConnection.Close();
+                }                                    
+            }
+            finally
+            {
+                myConnection.Close();
+            }
 
             result[0] = catList;
             result[1] = catHash;

@@ -65,7 +65,7 @@ namespace QBTools.Tests
                 string[] sheet = lines.Single(line => line.StartsWith("CUST\tLee Ltd\t")).Split('\t');
                 Assert.Equal("9 Oak Rd Ottawa Ontario K2P1A1", sheet[9]);
                 Assert.Equal("ann@lee.test", sheet[17]);
-                Assert.Equal(new[] { "Lee Ltd", "Ann Lee", "", "Ann Lee" }, sheet.Skip(31).Take(4));
+                Assert.Equal(new[] { "Lee Ltd", "Ann", "", "Lee" }, sheet.Skip(31).Take(4));
             }
             finally
             {
