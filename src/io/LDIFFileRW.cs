@@ -60,18 +60,18 @@ namespace QBTools.io
 
             try
             {
-                string thread;
+                string line;
                 ContactDto currentContact = null;
                 string address = "";
 
-                while ((thread = tr.ReadLine()) != null)
+                while ((line = tr.ReadLine()) != null)
                 {
-                    if (thread.StartsWith("dn:")) //company name
+                    if (line.StartsWith("dn:")) //company name
                     {
                         address = "";
                         currentContact = new ContactDto();
 
-                        int index = thread.IndexOf(',');
+                        int index = line.IndexOf(',');
        
             
                         String companyName = "";
@@ -79,14 +79,14 @@ namespace QBTools.io
                         if (index > 0)
                         {                            
                             // <dn:><space><cn:>
-                            companyName = thread.Substring(7,index - 7);
+                            companyName = line.Substring(7,index - 7);
                         }
 
                         currentContact.Company_name = companyName;
                         
                         // Takes everything after "mail=" to the end of the line; a dn without
                         // "mail=" gives no e-mail.
-                        currentContact.Email = thread.IndexOf("mail=") < 0 ? null : thread.Substring(thread.IndexOf("mail=")+5);
+                        currentContact.Email = line.IndexOf("mail=") < 0 ? null : line.Substring(line.IndexOf("mail=")+5);
                         // Added to the list now. Later attribute lines fill in this same object.
                         contacts.Add(currentContact);
                     }
@@ -96,9 +96,9 @@ namespace QBTools.io
                         continue;
                     }
 
-                    if (thread.StartsWith("cn:"))//customer name
+                    if (line.StartsWith("cn:"))//customer name
                     {
-                        currentContact.Customer_name = thread.Substring(thread.IndexOf("cn:")+3).Trim();
+                        currentContact.Customer_name = line.Substring(line.IndexOf("cn:")+3).Trim();
 
                         // When the dn gave no company, fall back to the customer name so
                         // Company_name is never left blank.
@@ -108,50 +108,50 @@ namespace QBTools.io
                         }
                     }
 
-                    if (thread.StartsWith("telephoneNumber:"))//phone number
+                    if (line.StartsWith("telephoneNumber:"))//phone number
                     {
-                        currentContact.Phone = thread.Substring(thread.IndexOf("telephoneNumber:")+16).Trim();
+                        currentContact.Phone = line.Substring(line.IndexOf("telephoneNumber:")+16).Trim();
                     }
 
-                    if (thread.StartsWith("mobile:"))//mobile number
+                    if (line.StartsWith("mobile:"))//mobile number
                     {
-                        currentContact.Alt_aphone = thread.Substring(thread.IndexOf("mobile:")+7).Trim();
+                        currentContact.Alt_aphone = line.Substring(line.IndexOf("mobile:")+7).Trim();
                     }
 
-                    if (thread.StartsWith("facsimiletelephonenumber:"))//fax number
+                    if (line.StartsWith("facsimiletelephonenumber:"))//fax number
                     {
-                        currentContact.Fax = thread.Substring(thread.IndexOf("facsimiletelephonenumber:")+25).Trim();
+                        currentContact.Fax = line.Substring(line.IndexOf("facsimiletelephonenumber:")+25).Trim();
                     }
 
-                    if (thread.StartsWith("mozillaSecondEmail:"))//second email
+                    if (line.StartsWith("mozillaSecondEmail:"))//second email
                     {
-                       currentContact.Cc = thread.Substring(thread.IndexOf("mozillaSecondEmail:")+19).Trim();
+                       currentContact.Cc = line.Substring(line.IndexOf("mozillaSecondEmail:")+19).Trim();
                     }
 
                     // Address parts are joined in file order with one space after each. The postal
                     // code gets no trailing space, e.g. "12 Main St Springfield ON K1A0B1".
-                    if (thread.StartsWith("mozillaHomeStreet:"))//address 1
+                    if (line.StartsWith("mozillaHomeStreet:"))//address 1
                     {
-                        address += thread.Substring(thread.IndexOf("mozillaHomeStreet:")+18).Trim() + " ";
+                        address += line.Substring(line.IndexOf("mozillaHomeStreet:")+18).Trim() + " ";
                     }
 
-                    if (thread.StartsWith("mozillaHomeStreet2:"))//address 2
+                    if (line.StartsWith("mozillaHomeStreet2:"))//address 2
                     {
-                        address += thread.Substring(thread.IndexOf("mozillaHomeStreet2:")+19).Trim() + " ";
+                        address += line.Substring(line.IndexOf("mozillaHomeStreet2:")+19).Trim() + " ";
                     }
 
-                    if (thread.StartsWith("mozillaHomeLocalityName:"))//city
+                    if (line.StartsWith("mozillaHomeLocalityName:"))//city
                     {
-                        address += thread.Substring(thread.IndexOf("mozillaHomeLocalityName:")+24).Trim() + " ";
+                        address += line.Substring(line.IndexOf("mozillaHomeLocalityName:")+24).Trim() + " ";
                     }
 
-                    if (thread.StartsWith("mozillaHomeState:"))//province
+                    if (line.StartsWith("mozillaHomeState:"))//province
                     {
-                        address += thread.Substring(thread.IndexOf("mozillaHomeState:")+17).Trim() + " ";
+                        address += line.Substring(line.IndexOf("mozillaHomeState:")+17).Trim() + " ";
                     }
-                    if (thread.StartsWith("mozillaHomePostalCode:"))//postal code
+                    if (line.StartsWith("mozillaHomePostalCode:"))//postal code
                     {
-                        address += thread.Substring(thread.IndexOf("mozillaHomePostalCode:")+22).Trim();
+                        address += line.Substring(line.IndexOf("mozillaHomePostalCode:")+22).Trim();
                     }
                                    
                     // Reassigned after every line. Because address resets only on "dn:", each
