@@ -18,8 +18,7 @@ namespace QBTools.db
             List<long> results = searchByItemId(catalog, itemid);
             foreach (long id in results)
             {
-                CatalogItemDto postProcess = (CatalogItemDto)catalogData[id];
-                dtos.Add(postProcess);
+                dtos.Add((CatalogItemDto)catalogData[id]);
             }
             return dtos;
         }
@@ -30,7 +29,7 @@ namespace QBTools.db
         public List<ExportCatalogItemDto> buildAllSelectedList(Hashtable catalogs, string inventoryAsset, string accountSales,
             bool removeItemFromDescription, bool addSizeToName, bool addColorToName, bool addCatalogNameToName)
         {
-            List<ExportCatalogItemDto> columns = new List<ExportCatalogItemDto>();
+            List<ExportCatalogItemDto> rows = new List<ExportCatalogItemDto>();
             
             foreach (string catalogName in catalogs.Keys)
             {
@@ -41,17 +40,15 @@ namespace QBTools.db
                     {
                         ExportCatalogItemDto toAdd = new ExportCatalogItemDto();
                         toAdd.Export_Id = dto.Id;
-                        string color = dto.Color;
-                        string size = dto.Size;
                         string itemid = dto.ItemId;
                         // The order of the name suffixes is color, size, then catalog. Example:
                         // "A12 Red L - Spring".
                         if(addColorToName){
-                            itemid = itemid + " " + color;
+                            itemid = itemid + " " + dto.Color;
                         }
                         if (addSizeToName)
                         {
-                            itemid = itemid + " " + size;
+                            itemid = itemid + " " + dto.Size;
                         } 
                         if(addCatalogNameToName){
                             itemid = itemid + " - " + catalogName;
@@ -71,11 +68,11 @@ namespace QBTools.db
                         toAdd.Export_price = dto.YourPrice;
                         toAdd.Export_type = inventoryAsset;
                         toAdd.Export_account = accountSales;
-                        columns.Add(toAdd);
+                        rows.Add(toAdd);
                     }
                 }
             }
-            return columns;
+            return rows;
         }
 
         /// <summary>
@@ -84,7 +81,7 @@ namespace QBTools.db
         public List<ExportCatalogItemDto> buildAllSelectedList2(Hashtable catalogs, string inventoryAsset, string accountSales,
             bool removeItemFromDescription, bool addSizeToName, bool addColorToName, bool addCatalogNameToName)
         {
-            List<ExportCatalogItemDto> columns = new List<ExportCatalogItemDto>();
+            List<ExportCatalogItemDto> rows = new List<ExportCatalogItemDto>();
 
             foreach (string catalogName in catalogs.Keys)
             {
@@ -95,16 +92,14 @@ namespace QBTools.db
                     {
                         ExportCatalogItemDto toAdd = new ExportCatalogItemDto();
                         toAdd.Export_Id = dto.Id;
-                        string color = dto.Color;
-                        string size = dto.Size;
                         string itemid = dto.ItemId;
                         if (addColorToName)
                         {
-                            itemid = itemid + " " + color;
+                            itemid = itemid + " " + dto.Color;
                         }
                         if (addSizeToName)
                         {
-                            itemid = itemid + " " + size;
+                            itemid = itemid + " " + dto.Size;
                         }
                         if (addCatalogNameToName)
                         {
@@ -125,11 +120,11 @@ namespace QBTools.db
                         toAdd.Export_account = accountSales;
                         toAdd.Export_amount = dto.Export_amount;
                         toAdd.Export_qty = dto.Export_qty;
-                        columns.Add(toAdd);
+                        rows.Add(toAdd);
                     }
                 }
             }
-            return columns;
+            return rows;
         }
 
         private List<long> searchByItemId(string catalog, string itemid)
@@ -137,10 +132,7 @@ namespace QBTools.db
             List<long> dbIds = new List<long>();
             MyConn my = new MyConn();
             MySqlConnection conn = my.connect();
-            MySqlCommand command;
-            MySqlDataReader reader;
-
-            command = conn.CreateCommand();
+            MySqlCommand command = conn.CreateCommand();
             // The table name is joined into the SQL text directly, because it cannot be passed as
             // a parameter; only the search value is bound.
             command.CommandText = "select id from " + catalog + " where description like @itemid";
@@ -149,7 +141,7 @@ namespace QBTools.db
             try
             {
                 conn.Open();
-                reader = command.ExecuteReader();
+                MySqlDataReader reader = command.ExecuteReader();
                 while (reader.Read())
                 {
                     dbIds.Add(reader.GetInt64("id"));
