@@ -85,7 +85,7 @@ namespace QBTools
                     Console.WriteLine(USAGE);
                     return 1;
                 }
-                List<ExportCatalogItemDto> rows = new CatalogFilter().buildAllSelectedList2(catalogs,
+                List<ExportCatalogItemDto> rows = new CatalogFilter().buildAllSelectedListWithQtyAndAmount(catalogs,
                     setting("inventoryAssetAccount"), setting("incomeAccount"), removeItemFromDescription(),
                     flag("addSizeToName"), flag("addColorToName"), flag("addCatalogNameToName"));
                 foreach (ExportCatalogItemDto row in rows)

@@ -78,8 +78,8 @@ namespace QBTools.db
         /// <summary>
         /// Same as buildAllSelectedList, but also copies quantity and amount for the totals.
         /// </summary>
-        public List<ExportCatalogItemDto> buildAllSelectedList2(Hashtable catalogs, string inventoryAsset, string accountSales,
-            bool removeItemFromDescription, bool addSizeToName, bool addColorToName, bool addCatalogNameToName)
+        public List<ExportCatalogItemDto> buildAllSelectedListWithQtyAndAmount(Hashtable catalogs, string inventoryAsset,
+            string accountSales, bool removeItemFromDescription, bool addSizeToName, bool addColorToName, bool addCatalogNameToName)
         {
             List<ExportCatalogItemDto> rows = new List<ExportCatalogItemDto>();
 

@@ -15,8 +15,8 @@ namespace QBTools.dto
         private string export_account;
         private bool export;
         /// <summary>
-        /// Export_qty and Export_amount are set only by buildAllSelectedList2; buildAllSelectedList
-        /// leaves them at 0.
+        /// Export_qty and Export_amount are set only by buildAllSelectedListWithQtyAndAmount;
+        /// buildAllSelectedList leaves them at 0.
         /// </summary>
         private int export_qty;
         private float export_amount;
