@@ -112,7 +112,7 @@ namespace QBTools
                 CompanyDao dao = new CompanyDao();
                 if (args.Length == 6)
                 {
-                    int updated = dao.insertCompanyData(productKey, args[1], args[2], args[3], args[4], args[5]);
+                    int updated = dao.updateCompanyData(productKey, args[1], args[2], args[3], args[4], args[5]);
                     Console.WriteLine(updated > 0 ? "Saved the company record of product key " + productKey + "."
                         : "No company record has product key " + productKey + "; nothing was saved.");
                     return 0;

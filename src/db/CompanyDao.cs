@@ -69,7 +69,7 @@ namespace QBTools.db
         /// Updates the existing row for productKey and returns the number of rows affected, which
         /// is 0 when no row has that key. Null arguments are stored as empty strings.
         /// </summary>
-        public int insertCompanyData(int productKey, String companyName, String address1, String address2, String email, String country) 
+        public int updateCompanyData(int productKey, String companyName, String address1, String address2, String email, String country) 
         {
             MyConn myConn = new MyConn();
             MySqlConnection myCon = myConn.connect();
