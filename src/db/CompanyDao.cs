@@ -34,19 +34,12 @@ namespace QBTools.db
                 while (dr.Read())
                 {
                     // The key column is read as unsigned 64-bit and cast to int.
-                    int pKey = (int)dr.GetUInt64("qb_buddy_key");
-                    String name = dr.GetString("company_name");
-                    String address1 = dr.GetString("address1");
-                    String address2 = dr.GetString("address2");
-                    String email = dr.GetString("email");
-                    String country = dr.GetString("country");
-
-                    company.ProductKey = pKey;
-                    company.Company_name = name;
-                    company.Address1 = address1;
-                    company.Address2 = address2;
-                    company.Email = email;
-                    company.Country = country;
+                    company.ProductKey = (int)dr.GetUInt64("qb_buddy_key");
+                    company.Company_name = dr.GetString("company_name");
+                    company.Address1 = dr.GetString("address1");
+                    company.Address2 = dr.GetString("address2");
+                    company.Email = dr.GetString("email");
+                    company.Country = dr.GetString("country");
 
                     
                     

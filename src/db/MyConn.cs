@@ -16,9 +16,7 @@ namespace QBTools.db
         /// </summary>
         public MySqlConnection connect()
         {            
-            MySqlConnection result = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["catalog_db"].ConnectionString); 
-
-            return result;
+            return new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["catalog_db"].ConnectionString);
 
         }
     }

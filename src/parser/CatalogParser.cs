@@ -117,19 +117,18 @@ namespace QBTools.parser
 
                     item.Id = itemId;                
                     String description = dr.GetString("description");
-                    String desc = description;
                 
                     // The description is read as "itemId ... color size". For "A100 Polo Shirt Red XL"
                     // this gives ItemId "A100", Color "Red" and Size "XL". A one-word description has
                     // no second-to-last word, so the Color index throws.
-                    String[] nameComps = desc.Split(' ');
+                    String[] nameComps = description.Split(' ');
                     item.Color = nameComps[nameComps.Length - 2];
                     item.ItemId = nameComps[0];
                     item.Size = nameComps[nameComps.Length - 1];                    
                     item.Description = description;
                     item.Catalog = catalog;
 
-                    item.MillPrice = dr.GetFloat("price");
+                    item.MillPrice = price;
                     item.YourPrice = item.MillPrice;
 
 
