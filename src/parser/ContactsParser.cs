@@ -31,8 +31,6 @@ namespace QBTools.parser
                         export.Phone_export = contactDto.Phone;
                         export.Fax_export = contactDto.Fax;
                         export.Email_export = contactDto.Email;
-                        // Fax is assigned twice; the second assignment has no effect.
-                        export.Fax_export = contactDto.Fax;
                         export.Cc_export = contactDto.Cc;
                         export.Alt_aphone_export = contactDto.Alt_aphone;
                         finalList.Add(export);
